@@ -70,15 +70,15 @@ namespace System.Windows.Markup
             foreach (XElement child in xml.Elements())
             {
                 string[] parts = child.Name.LocalName.Split('.');
-                if (parts.Length == 2) Fill(target, type.GetProperty(parts[1]), child.Elements(), component, scope);
-                else if (content != null) Fill(target, type.GetProperty(content), new[] { child }, component, scope);
+                if (parts.Length == 2) FillProperty(target, type.GetProperty(parts[1]), child.Elements(), component, scope);
+                else if (content != null) FillProperty(target, type.GetProperty(content), new[] { child }, component, scope);
             }
         }
 
         /// <summary>
         /// Adds each built element to the property where it holds a collection, else sets it.
         /// </summary>
-        private static void Fill(object target, PropertyInfo property, IEnumerable<XElement> elements, object component, Dictionary<string, object> scope)
+        private static void FillProperty(object target, PropertyInfo property, IEnumerable<XElement> elements, object component, Dictionary<string, object> scope)
         {
             if (property == null) return;
             foreach (XElement xml in elements)

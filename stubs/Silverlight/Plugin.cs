@@ -55,11 +55,13 @@ namespace Silverlight
         }
 
         /// <summary>
-        /// The current page as text: its type, then a line for each visible thing a person can read.
+        /// The current page as text: its type, then a line for each visible thing a person can read, and
+        /// last the music.
         /// </summary>
         public static string Screen()
         {
             StringBuilder screen = new StringBuilder();
+            string music = "";
             foreach (FrameworkElement element in Visible(Application.Current.RootVisual))
             {
                 if (element is UserControl && element != Application.Current.RootVisual)
@@ -76,10 +78,10 @@ namespace Silverlight
                         element.Margin.Left + ((element.RenderTransform as CompositeTransform)?.TranslateX ?? 0), element.Width));
                 else if (element is Image && element.Name != null)
                     screen.AppendLine("image " + element.Name);
-                else if (element is MediaElement music)
-                    screen.AppendLine("music: " + music.Source + (music.IsPlaying ? " (playing)" : " (stopped)"));
+                else if (element is MediaElement media)
+                    music = "music: " + media.Source + (media.IsPlaying ? " (playing)" : " (stopped)") + Environment.NewLine;
             }
-            return screen.ToString();
+            return screen.Append(music).ToString();
         }
 
         private static IEnumerable<FrameworkElement> Visible(FrameworkElement element)
