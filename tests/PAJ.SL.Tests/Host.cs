@@ -77,10 +77,10 @@ namespace PAJ.SL.Tests
         {
             get
             {
-                return Regex.Matches(Plugin.Screen(), @"button btnQuestion\d+: (\S+)").Select(m => m.Groups[1].Value)
-                    .Select(aksara => WP7.Model.Question.WordTable.SelectMany(r => r)
-                        .ElementAt(WP7.Model.Question.WordToAksaraTable.SelectMany(r => r).ToList().IndexOf(aksara)))
-                    .ToArray();
+                string[] latin = WP7.Model.Question.WordTable.SelectMany(row => row).ToArray();
+                string[] aksara = WP7.Model.Question.WordToAksaraTable.SelectMany(row => row).ToArray();
+                return Regex.Matches(Plugin.Screen(), @"button btnQuestion\d+: (\S+)")
+                    .Select(m => latin[System.Array.IndexOf(aksara, m.Groups[1].Value)]).ToArray();
             }
         }
 

@@ -65,9 +65,9 @@ namespace PAJ.SL.Tests
         [Fact]
         public void StoryPagesMoveOnWhenTheyCompleteOrAtOnceOnSkip()
         {
+            // Skip on IntroPage leads through FirstTransitionPage, whose story is empty, to the game.
             Host.ToMenu();
-            Host.Click("New", "A", "OK", "Skip");
-            Assert.Equal("GamePage", Host.Page);
+            Host.NewGame();
 
             Host.ToMenu();
             Host.Click("New", "A", "OK");
