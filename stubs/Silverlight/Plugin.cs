@@ -25,11 +25,8 @@ namespace Silverlight
         public static void Start(Func<Application> create)
         {
             Deployment.Current = new Deployment();
-            OnUiThread(0, () =>
-            {
-                _application = create();
-                Application.Guard(_application.RaiseStartup);
-            });
+            _application = create();
+            OnUiThread(0, _application.RaiseStartup);
         }
 
         /// <summary>
@@ -40,7 +37,7 @@ namespace Silverlight
             Button button = Visible(Application.Current.RootVisual).OfType<Button>()
                 .FirstOrDefault(b => b.IsEnabled && (b.Name == nameOrContent || Convert.ToString(b.Content) == nameOrContent));
             if (button == null) return false;
-            OnUiThread(0, () => Application.Guard(button.OnClick));
+            OnUiThread(0, button.OnClick);
             return true;
         }
 
@@ -51,7 +48,7 @@ namespace Silverlight
 
         public static void Exit()
         {
-            OnUiThread(0, () => Application.Guard(_application.RaiseExit));
+            OnUiThread(0, _application.RaiseExit);
         }
 
         /// <summary>
@@ -91,7 +88,8 @@ namespace Silverlight
         }
 
         /// <summary>
-        /// Runs the action as the UI thread, then lets the clock run on for the given seconds.
+        /// Runs the app's action as the UI thread, its errors going to UnhandledException, then lets
+        /// the clock run on for the given seconds.
         /// </summary>
         private static void OnUiThread(double seconds, Action action)
         {
@@ -100,7 +98,7 @@ namespace Silverlight
             SynchronizationContext.SetSynchronizationContext(dispatcher.Context);
             try
             {
-                action();
+                Application.Guard(action);
                 dispatcher.Run(dispatcher.Now + seconds);
             }
             finally
