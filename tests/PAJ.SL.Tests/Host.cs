@@ -95,7 +95,8 @@ namespace PAJ.SL.Tests
 
         /// <summary>
         /// Lets the clock run until the runner lies inside the green zone, or wholly away from it as
-        /// the game sees it, in whole pixels.
+        /// the game sees it: the game drops the fraction of the runner's left edge, and the screen
+        /// rounds it to hundredths.
         /// </summary>
         public static void WaitForRunner(bool inside)
         {
@@ -103,7 +104,7 @@ namespace PAJ.SL.Tests
             {
                 double runner = Left("rctRunner"), zone = Left("rctThreshold");
                 bool within = runner >= zone && runner + 6 <= zone + 30;
-                bool away = runner + 6 < zone || runner >= zone + 31;
+                bool away = runner + 6 < zone || runner > zone + 31;
                 if (inside ? within : away) return;
                 Plugin.Wait(0.02);
             }
