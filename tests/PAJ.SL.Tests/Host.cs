@@ -22,15 +22,17 @@ namespace PAJ.SL.Tests
         /// </summary>
         public static void Start(string proxy = null)
         {
-            if (proxy == null)
-            {
-                TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
-                closed.Start();
-                proxy = "http://127.0.0.1:" + ((IPEndPoint)closed.LocalEndpoint).Port;
-                closed.Stop();
-            }
-            WebRequest.DefaultWebProxy = new WebProxy(proxy);
+            WebRequest.DefaultWebProxy = new WebProxy(proxy ?? "http://127.0.0.1:" + FreePort());
             Plugin.Start(() => new App());
+        }
+
+        public static int FreePort()
+        {
+            TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+            closed.Start();
+            int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+            closed.Stop();
+            return port;
         }
 
         public static void ToMenu(string proxy = null)
