@@ -37,6 +37,7 @@ namespace PAJ.SL
 
         public void InitializePage() {
             splLoader.Visibility = Visibility.Collapsed;
+            txbConnection.Text = string.Empty;
             tblScore.Text = CurrentPlayer.Score.ToString();
         }
         #endregion

@@ -64,6 +64,9 @@ namespace PAJ.SL.Tests
             string list = new WebClient().DownloadString("http://highscore.example/getHighscore.php");
             Assert.Contains("<nama>A</nama>", list);
             Assert.Contains("<skor>0</skor>", list);
+            Host.NewGame();
+            Plugin.Wait(60);
+            Assert.DoesNotContain("text: Skor Telah Terupload\n", Plugin.Screen());
         }
 
         [Fact]
