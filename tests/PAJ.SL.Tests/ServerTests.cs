@@ -66,6 +66,7 @@ namespace PAJ.SL.Tests
             Assert.Contains("<skor>0</skor>", list);
             Host.NewGame();
             Plugin.Wait(60);
+            Assert.Equal("ResultPage", Host.Page);
             Assert.DoesNotContain("text: Skor Telah Terupload\n", Plugin.Screen());
         }
 
