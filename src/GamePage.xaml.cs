@@ -74,8 +74,7 @@ namespace PAJ.SL
                 _counter = 0;
             }
 
-            int time = CurrentPlayer.GameTime;
-            _time.GameTime = time;
+            _time.GameTime = CurrentPlayer.GameTime;
             _timer.Start();
         }
 
@@ -202,8 +201,7 @@ namespace PAJ.SL
             {
                 // A wrong letter costs points and clears all progress, so the whole word must be
                 // tapped again.
-                int sub = CurrentPlayer.SubtractionScore;
-                CurrentPlayer.SubtractScore(sub);
+                CurrentPlayer.SubtractScore(CurrentPlayer.SubtractionScore);
                 tblScore.Text = CurrentPlayer.Score.ToString();
                 _questionModel.ResetAnswered();
                 _counter = 0;
@@ -256,8 +254,7 @@ namespace PAJ.SL
                 RandomThresholdPosition();
                 _counter = 0;
 
-                int add = CurrentPlayer.AdditionalScore;
-                CurrentPlayer.AddScore(add);
+                CurrentPlayer.AddScore(CurrentPlayer.AdditionalScore);
                 tblScore.Text = CurrentPlayer.Score.ToString();
             }
         }
