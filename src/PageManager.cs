@@ -42,7 +42,7 @@ namespace PAJ.SL
         {
             if (newPage is GamePage)
             {
-                if (!(_lastSong == 1))
+                if (_lastSong != 1)
                 {
                     _lastUri = new Uri("/Sounds/pdgbulan.mp3", UriKind.Relative);
                     meBgm.Source = _lastUri;
@@ -52,7 +52,7 @@ namespace PAJ.SL
             }
             else
             {
-                if (!(_lastSong == 2))
+                if (_lastSong != 2)
                 {
                     _lastUri = new Uri("/Sounds/gundhul.mp3", UriKind.Relative);
                     meBgm.Source = _lastUri;
