@@ -52,7 +52,7 @@ namespace PAJ.SL
         {
             if (tblName.Text.Length < 25)
             {
-                tblName.Text = tblName.Text + Convert.ToString(args.PressedKey);
+                tblName.Text = tblName.Text + args.PressedKey;
             }
         }
 
