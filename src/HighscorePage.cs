@@ -63,7 +63,7 @@ namespace PAJ.SL
                 XElement feed = XElement.Parse(e.Result);
                 // The query is deferred and runs when the list box enumerates it, so a missing
                 // element or a non-numeric skor throws then rather than here.
-                IEnumerable<ScoreData> ele = from ScoreFeed in feed.Descendants("score")
+                IEnumerable<ScoreData> scores = from ScoreFeed in feed.Descendants("score")
                             select new ScoreData
                             {
                                 // Rank gets a trailing dot, e.g. 3 becomes "3.".
@@ -72,7 +72,7 @@ namespace PAJ.SL
                                 Time = ScoreFeed.Element("waktu").Value,
                                 Score = int.Parse(ScoreFeed.Element("skor").Value)
                             };
-                lbxHighscore.ItemsSource = ele;
+                lbxHighscore.ItemsSource = scores;
             }
         }
 
