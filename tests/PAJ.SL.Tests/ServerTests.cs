@@ -48,6 +48,11 @@ namespace PAJ.SL.Tests
         private static void ToResult(string proxy)
         {
             Host.ToMenu(proxy);
+            PlayToResult();
+        }
+
+        private static void PlayToResult()
+        {
             Host.NewGame();
             Plugin.Wait(60);
             Assert.Equal("ResultPage", Host.Page);
@@ -64,9 +69,7 @@ namespace PAJ.SL.Tests
             string list = new WebClient().DownloadString("http://highscore.example/getHighscore.php");
             Assert.Contains("<nama>A</nama>", list);
             Assert.Contains("<skor>0</skor>", list);
-            Host.NewGame();
-            Plugin.Wait(60);
-            Assert.Equal("ResultPage", Host.Page);
+            PlayToResult();
             Assert.DoesNotContain("text: Skor Telah Terupload\n", Plugin.Screen());
         }
 
